@@ -1,0 +1,9 @@
+namespace ZalroRio
+{
+    /// <summary>
+    /// Empty hit record type.
+    /// </summary>
+    public class HitInfo
+    {
+    }
+}
