@@ -188,7 +188,7 @@ public class Bullet : WorldObject, IBullet
         
         // Only bullets whose skill can target enemies collide with characters. All other bullets
         // hit only the ground.
-        if (this.skill != null && (this.skill.BaseData.validTargets & (uint) SkillValidTargets.ENEMY) > 0)
+        if (this.skill != null && (this.skill.BaseData.validTargets & TargetType.Enemy) > 0)
         {
             GameCharacter character = other.attachedRigidbody.GetComponent<GameCharacter>();
             // Dead characters and same-team characters are passed through.

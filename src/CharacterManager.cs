@@ -184,7 +184,7 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 	}
 
 	/// <summary>
-	/// Dead characters are skipped. Enemy is checked before MyTeam. The Self and Ally checks run
+	/// Dead characters are skipped. Enemy is checked before Alliance. The Self and Player checks run
 	/// only when neither team test matched, so owner can be added several times, once for each
 	/// non-matching character.
 	/// </summary>
@@ -202,8 +202,8 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 			    currCharacter.GetTeamFlag() != owner.GetTeamFlag()) {           
 				targets.Add(currCharacter);
 			}
-				//MyTeam
-			else if ((int)(validTarget & TargetType.MyTeam) > 0 && 
+				//Alliance
+			else if ((int)(validTarget & TargetType.Alliance) > 0 && 
 			         currCharacter.GetTeamFlag () == owner.GetTeamFlag ()) {
 				targets.Add (currCharacter);
 			}
@@ -213,7 +213,7 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 					targets.Add (owner);
 				}
 				//PlayernHero
-				if ((int)(validTarget & TargetType.Ally) > 0 && 
+				if ((int)(validTarget & TargetType.Player) > 0 && 
 				    currCharacter.isPlayer) {
 					targets.Add (currCharacter);
 				}

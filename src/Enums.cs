@@ -9,6 +9,7 @@ public enum CharacterPartsType : byte
     None,
     Head, Body, Heart, Shield,
     HorseHead, HorseBody,
+    Invalid,
 };
 public enum WeaponType
 {
@@ -31,7 +32,7 @@ public enum EasingType
 // Game Mode
 public enum DifficultyMode
 {
-    Easy,
     Normal,
     Hard,
+    VeryHard,
 };

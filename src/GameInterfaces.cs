@@ -34,3 +34,16 @@ public interface IUseable
 {
     void Use();
 }
+
+public interface ITeamable
+{
+    int GetTeamFlag();
+    void SetTeamFlag(int teamFlag);
+}
+
+public interface IWeapon
+{
+    void ReloadBullet(ZalroRio.IBullet bullet);
+    void Fire();
+    bool bulletLoaded();
+}

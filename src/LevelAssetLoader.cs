@@ -55,6 +55,7 @@ public class LevelAssetLoader : MonoBehaviour {
 		yield return StartCoroutine(LoadAllMagicPrefabs());
 		#endregion
 
+		Pools.Instance.SetPrefab(AssetManager.Instance.GetAssetsList());
 		// LevelStarter polls this flag before switching to the Stage scene.
 		ready = true;
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson;
-using com.ootii.Messages;
 
 /// <summary>
 /// One stage row: its step, an achievement key for each difficulty and a list of monster ids.

@@ -1,0 +1,10 @@
+namespace ZalroRio
+{
+	/// <summary>
+	/// A projectile a weapon can be loaded with.
+	/// </summary>
+	public interface IBullet
+	{
+		bool IsFlying();
+	}
+}
