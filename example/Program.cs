@@ -37,7 +37,7 @@ namespace Example
 
 			UnityHost.Reset(prefs);
 			UnityHost.SetRandomSeed(seed);
-			Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) { exceptions++; Console.WriteLine(trace); } };
+			Application.logMessageReceived += (message, trace, type) => { if (type == LogType.Exception) exceptions++; };
 			GameScenes.Register();
 			Session session = new Session();
 			bool played = session.Play(mode, level, seconds);
