@@ -12,6 +12,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public int cullingMask = -1;
 		public float depth;
+		public RenderTexture targetTexture;
 		public static Camera[] allCameras
 		{
 			get { return Array.ConvertAll(Object.FindObjectsOfType(typeof(Camera)), c => (Camera)c).Where(c => c.enabled); }
@@ -34,12 +35,18 @@ namespace UnityEngine
 			Vector3 v = WorldToViewportPoint(w);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-		// Hands an image to the image effects on this camera, as Unity does after drawing.
+		// Hands the drawn image through the image effects on this camera, the last into targetTexture.
 		public void Render()
 		{
-			RenderTexture source = new RenderTexture(Screen.width, Screen.height, 24), destination = new RenderTexture(Screen.width, Screen.height, 24);
+			RenderTexture source = new RenderTexture(Screen.width, Screen.height, 24);
 			foreach (Component c in gameObject.GetComponents(typeof(MonoBehaviour)))
-				if (((Behaviour)c).enabled && Engine.Has(c, "OnRenderImage")) { Engine.CallRender(c, source, destination); source = destination; }
+				if (((Behaviour)c).enabled && Engine.Has(c, "OnRenderImage"))
+				{
+					RenderTexture destination = new RenderTexture(Screen.width, Screen.height, 24);
+					Engine.CallRender(c, source, destination);
+					source = destination;
+				}
+			if (targetTexture != null) Graphics.Blit(source, targetTexture);
 		}
 	}
 

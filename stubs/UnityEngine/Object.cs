@@ -26,7 +26,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 		public override int GetHashCode() { return instanceId; }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
+		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

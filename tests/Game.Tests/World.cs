@@ -55,6 +55,7 @@ namespace Game.Tests
 			UnityHost.Step(2);
 			Session.Click(Item(level).GetComponent<UIButton>());
 			Assert.True(Until(() => Application.loadedLevelName == "Stage" && BattleManager.Instance.ready, 20));
+			Assert.True(Until(() => Balls().Length == 40));
 		}
 
 		public static List<GameCharacter> Enemies()
