@@ -40,12 +40,10 @@ namespace UnityEngine
 		{
 			RenderTexture source = new RenderTexture(Screen.width, Screen.height, 24);
 			foreach (Component c in gameObject.GetComponents(typeof(MonoBehaviour)))
-				if (((Behaviour)c).enabled && Engine.Has(c, "OnRenderImage"))
-				{
-					RenderTexture destination = new RenderTexture(Screen.width, Screen.height, 24);
-					Engine.CallRender(c, source, destination);
-					source = destination;
-				}
+			{
+				RenderTexture destination = new RenderTexture(Screen.width, Screen.height, 24);
+				if (((Behaviour)c).enabled && Engine.CallRender(c, source, destination)) source = destination;
+			}
 			if (targetTexture != null) Graphics.Blit(source, targetTexture);
 		}
 	}

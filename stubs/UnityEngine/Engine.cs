@@ -75,7 +75,7 @@ namespace UnityEngine
 		}
 		static bool IsCallback(string name) { return name == "Start"; }
 
-		internal static void CallRender(Component c, RenderTexture source, RenderTexture destination)
+		internal static bool CallRender(Component c, RenderTexture source, RenderTexture destination)
 		{
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(All))
@@ -83,8 +83,9 @@ namespace UnityEngine
 					{
 						try { m.Invoke(c, new object[] { source, destination }); }
 						catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-						return;
+						return true;
 					}
+			return false;
 		}
 
 		internal static void Send(GameObject go, string name, object value, SendMessageOptions options, int direction)
