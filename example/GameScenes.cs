@@ -109,7 +109,7 @@ namespace Example
 			home.loadingPanel = Panel<UIWidget>("LoadingPanel", ui, true);
 			Label("Label", home.loadingPanel.transform, "Loading...");
 			home.titlePanel = Panel<UIWidget>("TitlePanel", ui);
-			Label("Title", home.titlePanel.transform, "Magic Knight Defense");
+			Label("Title", home.titlePanel.transform, "Link the balls, defend the knight");
 			Button("Start", home.titlePanel.transform, home, "GoDifficultySelection");
 			Button("Settings", home.titlePanel.transform, home, "OnSettingsClick");
 			Button("Achievements", home.titlePanel.transform, home, "ShowAchievements");
