@@ -80,7 +80,7 @@ namespace UnityEngine
 		internal static void Reset() { pending = null; quitRequested = false; loadedLevelName = string.Empty; logMessageReceived = null; }
 		internal static void Log(LogType type, string message, string trace)
 		{
-			Console.WriteLine("[" + type + "] " + message + (type == LogType.Exception ? "\n" + trace : string.Empty));
+			Console.WriteLine("[" + type + "] " + message);
 			logMessageReceived?.Invoke(message, trace, type);
 		}
 	}
