@@ -1,7 +1,6 @@
 // Stand-in for Google Mobile Ads: a BannerView that works through the game's
 // IGoogleMobileAdsBannerClient. There is no ad network here: the client serves no ad and logs
 // what it is asked. See README.
-using System.Collections.Generic;
 using GoogleMobileAds.Common;
 using UnityEngine;
 
@@ -19,14 +18,9 @@ namespace GoogleMobileAds.Api
 
 	public class AdRequest
 	{
-		public List<string> Keywords { get; private set; }
-		AdRequest(Builder builder) { Keywords = new List<string>(builder.keywords); }
-
 		public class Builder
 		{
-			internal readonly List<string> keywords = new List<string>();
-			public Builder AddKeyword(string keyword) { keywords.Add(keyword); return this; }
-			public AdRequest Build() { return new AdRequest(this); }
+			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 

@@ -38,7 +38,5 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 {
 	public class Invitation
 	{
-		public string InvitationId { get; private set; }
-		public Invitation(string invitationId) { InvitationId = invitationId; }
 	}
 }

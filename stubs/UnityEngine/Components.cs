@@ -11,13 +11,11 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public int cullingMask = -1;
-		public float depth;
 		public RenderTexture targetTexture;
 		public static Camera[] allCameras
 		{
-			get { return Array.ConvertAll(Object.FindObjectsOfType(typeof(Camera)), c => (Camera)c).Where(c => c.enabled); }
+			get { return Array.FindAll(Array.ConvertAll(Object.FindObjectsOfType(typeof(Camera)), c => (Camera)c), c => c.enabled); }
 		}
-		public static Camera main { get { return Array.Find(allCameras, c => c.CompareTag("MainCamera")); } }
 		float aspect { get { return (float)Screen.width / Screen.height; } }
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
@@ -46,11 +44,6 @@ namespace UnityEngine
 			}
 			if (targetTexture != null) Graphics.Blit(source, targetTexture);
 		}
-	}
-
-	internal static class ArrayExtensions
-	{
-		internal static T[] Where<T>(this T[] items, Predicate<T> match) { return Array.FindAll(items, match); }
 	}
 
 	public class Collider : Component
@@ -169,13 +162,11 @@ namespace UnityEngine
 		public float clipLength = 1f;
 		float playSpeed = 1f, normalized, lastTime;
 		int state;
-		readonly HashSet<string> triggers = new HashSet<string>();
 
 		public float speed { get { return playSpeed; } set { Catch(); playSpeed = value; } }
 		void Catch() { normalized += (Time.time - lastTime) * playSpeed / clipLength; lastTime = Time.time; }
 		public void Play(string stateName) { state = StringToHash(stateName); normalized = 0f; lastTime = Time.time; }
-		public void SetTrigger(string name) { triggers.Add(name); Play(name); }
-		public bool GetBool(string name) { return triggers.Contains(name); }
+		public void SetTrigger(string name) { Play(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Catch();
@@ -261,15 +252,7 @@ namespace UnityEngine
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh sharedMesh;
 		Mesh instance;
-		public Mesh mesh
-		{
-			get
-			{
-				if (instance == null) { instance = new Mesh(); if (sharedMesh != null) instance.uv = (Vector2[])sharedMesh.uv.Clone(); sharedMesh = instance; }
-				return instance;
-			}
-		}
+		public Mesh mesh { get { return instance ?? (instance = new Mesh()); } }
 	}
 }

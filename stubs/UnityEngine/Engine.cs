@@ -62,19 +62,11 @@ namespace UnityEngine
 			if (m == null) return null;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
-			try
-			{
-				object result = m.Invoke(target, args);
-				if (result is IEnumerator routine && target is MonoBehaviour mb && m.ReturnType == typeof(IEnumerator) && !hasArg && name != null && IsCallback(name))
-					return StartCoroutine(mb, routine, name);
-				return result;
-			}
+			try { return m.Invoke(target, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			catch (ArgumentException e) { Debug.LogException(e); }
 			return null;
 		}
-		static bool IsCallback(string name) { return name == "Start"; }
-
 		internal static bool CallRender(Component c, RenderTexture source, RenderTexture destination)
 		{
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
@@ -346,7 +338,11 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			foreach (MonoBehaviour b in Live())
-				if (!b.started && Live(b)) { b.started = true; Call(b, "Start"); }
+				if (!b.started && Live(b))
+				{
+					b.started = true;
+					if (Call(b, "Start") is IEnumerator routine) StartCoroutine(b, routine, "Start");
+				}
 			if (Time.timeScale > 0f)
 			{
 				Each("FixedUpdate");

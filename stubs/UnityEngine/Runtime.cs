@@ -18,16 +18,14 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get { return step; } }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = step * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += step;
 		}
-		internal static void Reset() { frameCount = 0; time = deltaTime = realtimeSinceStartup = 0f; timeScale = 1f; }
+		internal static void Reset() { frameCount = 0; time = deltaTime = 0f; timeScale = 1f; }
 	}
 
 	public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -230,7 +228,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && fire1; }
-		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && fire1 && !lastFire1; }
 		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && !fire1 && lastFire1; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		internal static void EndFrame() { lastFire1 = fire1; }
