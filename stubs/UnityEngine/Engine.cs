@@ -152,8 +152,7 @@ namespace UnityEngine
 				else
 				{
 					if (c is Behaviour b && b.enabled && c.awoken) Call(c, "OnDisable");
-					coroutines.ForEach(r => { if (r.owner == c) r.done = true; });
-					invokes.RemoveAll(i => i.owner == c);
+					StopCalls(c);
 				}
 			}
 		}
@@ -187,6 +186,12 @@ namespace UnityEngine
 			if (c.awoken && active && c is Behaviour b && b.enabled) Call(c, "OnDisable");
 			if (c.awoken) Call(c, "OnDestroy");
 			c.destroyed = true;
+			StopCalls(c);
+		}
+
+		// Ends the component's coroutines and pending invokes.
+		static void StopCalls(Component c)
+		{
 			coroutines.ForEach(r => { if (r.owner == c) r.done = true; });
 			invokes.RemoveAll(i => i.owner == c);
 		}

@@ -10,15 +10,6 @@ namespace Game.Tests
 		static GameCharacter Knight { get { return CharacterManager.Instance.knight; } }
 		static GameCharacter Player { get { return CharacterManager.Instance.player; } }
 
-		static void Hit(GameCharacter target, int amount, bool critical = false)
-		{
-			BattleShootInfo info = new BattleShootInfo();
-			info.damageAmount = amount;
-			info.isCritical = critical;
-			info.damageType = DamageType.Physical;
-			target.SendMessage(GameMonoMessage.TakeDamage.ToString(), info);
-		}
-
 		[Fact]
 		public void SetupCreatesHeroesThreeWavesHealthBarsAndLabels()
 		{
@@ -41,7 +32,7 @@ namespace Game.Tests
 				spawned.Add(monster.baseData.Id);
 				Assert.True(monster.CompareTag(Tags.Enemy));
 				Assert.Equal(3, World.All<UIBattleHealthBar>().Count(f => f.GetComponent<UIFollowTarget>()));
-				Hit(monster, 100000);
+				World.Hit(monster, 100000);
 				Assert.True(World.Until(() => World.Enemies().Count == 0));
 			}
 			Assert.Equal(new[] { 10101, 10101, 10102 }, spawned);

@@ -9,15 +9,6 @@ namespace Game.Tests
 		static GameCharacter Knight { get { return CharacterManager.Instance.knight; } }
 		static GameCharacter Player { get { return CharacterManager.Instance.player; } }
 
-		static void Hit(GameCharacter target, int amount, bool critical = false)
-		{
-			BattleShootInfo info = new BattleShootInfo();
-			info.damageAmount = amount;
-			info.isCritical = critical;
-			info.damageType = DamageType.Physical;
-			target.SendMessage(GameMonoMessage.TakeDamage.ToString(), info);
-		}
-
 		static void Heal(GameCharacter target, int amount)
 		{
 			BattleShootInfo info = new BattleShootInfo();
@@ -73,10 +64,10 @@ namespace Game.Tests
 		public void HealthClampsAtZeroAndADeadCharacterTakesNoHeal()
 		{
 			GameCharacter monster = Monster();
-			Hit(monster, 100);
+			World.Hit(monster, 100);
 			Heal(monster, 5000);
 			Assert.Equal(4000, monster.stats.curHealth);
-			Hit(monster, 999999);
+			World.Hit(monster, 999999);
 			Assert.Equal(0, monster.stats.curHealth);
 			Heal(monster, 500);
 			Assert.Equal(0, monster.stats.curHealth);
@@ -89,7 +80,7 @@ namespace Game.Tests
 			GameCharacter monster = Monster();
 			BattleUIManager.Instance.OnCharacterSpawned(monster);
 			UIHealthBar bar = BattleUIManager.Instance.transform.Find("MonsterHealthPanel/HealthBar").GetComponent<UIHealthBar>();
-			Hit(monster, 1000, true);
+			World.Hit(monster, 1000, true);
 			Assert.Equal(0.75f, bar.healthSlider.value, 3);
 			Assert.Contains(World.All<DamageDisplay>(), d => d.criticalDamage.text == "1000");
 			Assert.True(World.Find<CameraController>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Hit"));
@@ -98,7 +89,7 @@ namespace Game.Tests
 			World.Wait(1f);
 			Assert.Equal(0.75f, bar.animationSlider.value, 3);
 
-			Hit(monster, 5000);
+			World.Hit(monster, 5000);
 			Assert.Equal(GameCharacter.State.Dead, (GameCharacter.State)monster.currentState);
 			Assert.Equal(10, PlayerInfoManager.Instance.gold);
 			Assert.Equal("10", BattleUIManager.Instance.goldLabel.text);
@@ -183,14 +174,14 @@ namespace Game.Tests
 		public void PlaguePassesTheNextDamageOnAsHealingAndEnds()
 		{
 			GameCharacter monster = Monster();
-			Hit(Knight, 500);
+			World.Hit(Knight, 500);
 			// The cast's own hit is the first damage: the plague heals the monster's nearest enemy
 			// by it (115, plus the drain skill's 1) and ends.
 			World.Cast(20200, Player, monster);
 			Assert.Equal(4000 - 115, monster.stats.curHealth);
 			Assert.Equal(1500 + 116, Knight.stats.curHealth);
 			Assert.Empty(monster.magics.GetMagics<PlagueBuff>());
-			Hit(monster, 200);
+			World.Hit(monster, 200);
 			Assert.Equal(1500 + 116, Knight.stats.curHealth);
 		}
 
@@ -198,7 +189,7 @@ namespace Game.Tests
 		public void HealingRestoresTheFocusHeroAndItsBuffEnds()
 		{
 			World.Battle(1);
-			Hit(Knight, 500);
+			World.Hit(Knight, 500);
 			World.Cast(20601, Player, Knight);
 			Assert.Equal(1500 + 30, Knight.stats.curHealth);
 			Assert.Single(Knight.magics.GetMagics<HealingBuff>());

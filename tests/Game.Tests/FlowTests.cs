@@ -7,12 +7,7 @@ namespace Game.Tests
 {
 	public class FlowTests
 	{
-		static void Kill(GameCharacter target)
-		{
-			BattleShootInfo info = new BattleShootInfo();
-			info.damageAmount = 1000000;
-			target.SendMessage(GameMonoMessage.TakeDamage.ToString(), info);
-		}
+		static void Kill(GameCharacter target) { World.Hit(target, 1000000); }
 
 		static void WinBattle()
 		{

@@ -72,6 +72,15 @@ namespace Game.Tests
 			return monster;
 		}
 
+		public static void Hit(GameCharacter target, int amount, bool critical = false)
+		{
+			BattleShootInfo info = new BattleShootInfo();
+			info.damageAmount = amount;
+			info.isCritical = critical;
+			info.damageType = DamageType.Physical;
+			target.SendMessage(GameMonoMessage.TakeDamage.ToString(), info);
+		}
+
 		public static Skill Cast(int skillId, GameCharacter caster, GameCharacter target, bool critical = false)
 		{
 			Skill skill = Skill.Spawn(skillId);
