@@ -56,7 +56,7 @@ namespace Example
 		{
 			UIButton button = Add<UIButton>(name, parent);
 			Label("Label", button.transform, name);
-			if (target != null) button.onClick.Add(new EventDelegate(target, method));
+			button.onClick.Add(new EventDelegate(target, method));
 			return button;
 		}
 
@@ -232,9 +232,9 @@ namespace Example
 			result.time = Label("Time", r);
 			result.stars = new UIPanel[3];
 			for (int i = 0; i < 3; i++) result.stars[i] = Add<UIPanel>("Star" + (i + 1), r);
-			result.nextLevelButton = Button("Next", r, null, null);
+			result.nextLevelButton = Button("Next", r, battle, "NextLevel");
 			result.homeButton = Button("Home", r, battle, "QuitGame");
-			result.restartButton = Button("Restart", r, null, null);
+			result.restartButton = Button("Restart", r, battle, "RestartLevel");
 			manager.resultView = result;
 			manager.congView = Panel<CongratulationsView>("CongratulationsView", b);
 			Label("Message", manager.congView.transform, "Congratulations! Every stage is cleared.");

@@ -56,6 +56,9 @@ namespace Example
 			foreach (UILabel label in Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
 				if (label.text.Length > 0 && label.gameObject.layer == GameScenes.UILayer)
 					Console.WriteLine("   [" + label.transform.parent.name + "/" + label.name + "] " + label.text);
+			// The battle's two fixed health panels (the field bars follow single characters).
+			foreach (UIBattleHealthBar panel in Object.FindObjectsOfType(typeof(UIBattleHealthBar)).Cast<UIBattleHealthBar>())
+				if (panel.dontDestroyOnDie) Console.WriteLine("   [" + panel.name + "] " + panel.healthBar.healthSlider.value.ToString("F2"));
 		}
 
 		public static bool Until(Func<bool> condition, float maxSeconds)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Runs a battle: creates the heroes, counts time and kill gold, and ends the battle once.
@@ -31,10 +32,13 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 
 	private bool battleEnded = false;
 	private StageManager stageManager;
+	// Characters whose death has paid its kill gold; a character spawned again is taken out.
+	private HashSet<GameCharacter> rewardedDeaths = new HashSet<GameCharacter>();
 
 	public static GameCharacter CreateCharacter(string containerName, string containerUrl, int characterId, NetBattleUserData userData)
 	{
 		GameCharacter character = GameCharacter.Spawn(containerName, containerUrl);
+		UnitySingletonPersistent<BattleManager>.Instance.rewardedDeaths.Remove(character);
 		CharacterBaseData data = UnitySingletonPersistent<GameDatabase>.Instance.GetData<CharacterBaseData>(characterId);
 		character.baseData = data;
 		character.Shape = UnitySingletonPersistent<Pools>.Instance.Spawn(data.assetName, data.assetUrl);
@@ -67,7 +71,6 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 
 		CharacterManager characterManager = UnitySingletonPersistent<CharacterManager>.Instance;
 		characterManager.player = CreateHero("MagicianContainer", playerCharacterId, 1, playerSpawnPoint);
-		characterManager.player.isPlayer = true;
 		characterManager.player.tag = Tags.Player;
 		characterManager.knight = CreateHero("KnightContainer", knightCharacterId, 2, knightSpawnPoint);
 
@@ -86,6 +89,8 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 		userData.playeridx = 1;
 		userData.userIndex = userIndex;
 		GameCharacter hero = CreateCharacter(containerName, AssetDownloadManager.GetResouresUrl("Prefabs/Containers"), characterId, userData);
+		// Both heroes are on the player's side.
+		hero.isPlayer = true;
 		hero.transform.position = spawnPoint.position;
 		hero.transform.rotation = spawnPoint.rotation;
 		return hero;
@@ -108,7 +113,7 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 	{
 		GameCharacter character = notification.sender.GetComponent<GameCharacter>();
 		GameCharacter player = UnitySingletonPersistent<CharacterManager>.Instance.player;
-		if (character == null || player == null || character.GetTeamFlag() == player.GetTeamFlag())
+		if (character == null || player == null || character.GetTeamFlag() == player.GetTeamFlag() || !rewardedDeaths.Add(character))
 			return;
 		UnitySingletonPersistent<PlayerInfoManager>.Instance.gold += character.baseData.killReward;
 		NotificationCenter.DefaultCenter().PostNotification(gameObject, GameMonoMessage.OnGoldChanged.ToString());
@@ -128,6 +133,7 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 			playGrade = health >= 2f / 3f ? 3 : health >= 1f / 3f ? 2 : 1;
 
 			info.gold += clearReward + timeReward;
+			NotificationCenter.DefaultCenter().PostNotification(gameObject, GameMonoMessage.OnGoldChanged.ToString());
 			info.SetClearRank(info.selectedLevel, Mathf.Max(playGrade, info.GetClearRank(info.selectedLevel)));
 			if (info.progressLevel <= info.selectedLevel)
 				info.progressLevel = info.selectedLevel + 1;
@@ -157,9 +163,27 @@ public class BattleManager : UnitySingletonPersistent<BattleManager>
 
 	public void QuitGame()
 	{
+		LeaveBattle("Home");
+	}
+
+	public void NextLevel()
+	{
+		UnitySingletonPersistent<PlayerInfoManager>.Instance.selectedLevel++;
+		LeaveBattle("LoadingLevel");
+	}
+
+	public void RestartLevel()
+	{
+		LeaveBattle("LoadingLevel");
+	}
+
+	// Saves, stops the level music and leaves the battle for the named scene.
+	void LeaveBattle(string sceneName)
+	{
 		UnitySingletonPersistent<PlayerInfoManager>.Instance.SaveData();
 		PlayerPrefs.Save();
+		UnitySingletonPersistent<SoundManager>.Instance.bgLevel.Stop();
 		Time.timeScale = 1;
-		Application.LoadLevel("Home");
+		Application.LoadLevel(sceneName);
 	}
 }

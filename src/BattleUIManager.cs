@@ -89,6 +89,15 @@ public sealed class BattleUIManager : UnitySingletonPersistent<BattleUIManager>
         yield return null;
     } 
 
+    private void Update()
+    {
+        // Escape asks to quit the battle; ShowQuitView ignores it while the view is open.
+        if (this.ready && Input.GetKey(KeyCode.Escape))
+        {
+            this.ShowQuitView();
+        }
+    }
+
     //Notifications
     private void OnBattleStarted(Notification notificaiton)
     {
@@ -104,6 +113,10 @@ public sealed class BattleUIManager : UnitySingletonPersistent<BattleUIManager>
             // The 2 second delay lets the end of the battle play out before the screen appears.
             // Invoke looks the method up by name, so renaming it breaks this silently.
             this.Invoke("ShowCongratulations", 2.0f);
+            // Clearing the last stage opens the VeryHard mode.
+            PlayerInfoManager.Instance.UnlockHardMode();
+            PlayerInfoManager.Instance.SaveData();
+            PlayerPrefs.Save();
         }
         else
         {

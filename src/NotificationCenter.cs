@@ -38,6 +38,12 @@ public class NotificationCenter : MonoBehaviour
 			observers[name].Remove(observer);
 	}
 
+	// Pool callback: a pooled object's own center starts its next life with no observers.
+	void OnDespawned()
+	{
+		observers.Clear();
+	}
+
 	public void PostNotification(GameObject aSender, string aName)
 	{
 		PostNotification(new Notification(aSender, aName));

@@ -108,7 +108,7 @@ public class Skill : MonoBehaviour, ICastable
 			Transform tr = caster.attachedPoints.GetPoint(baseData.bulletAPoints);
 			bool isCannon = baseData.weaponType == WeaponType.Cannon;
 			//Bullet
-			Bullet bullet = Bullet.Shoot(caster,tr,baseData.bulletAssetName,baseData.bulletAssetUrl,isCannon,targetInfo.targetPos);
+			Bullet bullet = Bullet.Shoot(caster,tr,baseData.bulletAssetName,baseData.bulletAssetUrl,isCannon,targetInfo.target != null ? targetInfo.target.transform.position : targetInfo.targetPos);
 			bullet.skill = this;
 			bullet.motor.speed = bullet.skill.baseData.speed;
 			break;

@@ -41,6 +41,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheKnightMovesThePlayersPanelAndStaysOnTheFieldWhenDead()
+		{
+			World.Battle(1);
+			Transform ui = BattleUIManager.Instance.transform;
+			World.Hit(Knight, 40);
+			Assert.Equal(0.98f, ui.Find("PlayerHealthPanel/HealthBar").GetComponent<UIHealthBar>().healthSlider.value, 3);
+			Assert.Equal(1f, ui.Find("MonsterHealthPanel/HealthBar").GetComponent<UIHealthBar>().healthSlider.value, 3);
+			World.Hit(Knight, 5000);
+			World.Wait(4f);
+			Assert.True(Knight.gameObject.activeSelf);
+			Assert.Contains(Knight, CharacterManager.Instance.characters);
+		}
+
+		[Fact]
 		public void HardModeAddsHealthToMonsters()
 		{
 			World.Battle(1, DifficultyMode.Hard);

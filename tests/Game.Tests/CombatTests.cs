@@ -31,6 +31,7 @@ namespace Game.Tests
 			Bullet bullet = World.Find<Bullet>();
 			Assert.NotNull(bullet);
 			Assert.True(bullet.IsFlying());
+			Assert.Equal(monster.transform.position, bullet.motor.TargetPos);
 			Assert.Equal(4000, monster.stats.curHealth);
 			Assert.True(World.Until(() => !bullet.gameObject.activeSelf, 2));
 			Assert.Equal(4000 - 120, monster.stats.curHealth);
@@ -75,7 +76,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DamageShowsNumbersMovesBarsShakesOnCriticalsAndAKillPaysGold()
+		public void DamageShowsNumbersMovesBarsShakesOnCriticalsAndAKillPaysGoldOnce()
 		{
 			GameCharacter monster = Monster();
 			BattleUIManager.Instance.OnCharacterSpawned(monster);
@@ -91,10 +92,21 @@ namespace Game.Tests
 
 			World.Hit(monster, 5000);
 			Assert.Equal(GameCharacter.State.Dead, (GameCharacter.State)monster.currentState);
+			World.Hit(monster, 100);
 			Assert.Equal(10, PlayerInfoManager.Instance.gold);
 			Assert.Equal("10", BattleUIManager.Instance.goldLabel.text);
 			Assert.True(World.Until(() => !monster.gameObject.activeSelf, 4));
 			Assert.DoesNotContain(monster, CharacterManager.Instance.characters);
+
+			// The container and its field bar come back for new monsters, with no listener of the last life.
+			GameCharacter again = World.Monster(), other = World.Monster();
+			Assert.Same(monster, again);
+			BattleUIManager.Instance.OnCharacterSpawned(other);
+			BattleUIManager.Instance.OnCharacterSpawned(again);
+			World.Hit(again, 1000);
+			Assert.Single(World.All<UIBattleHealthBar>(), f => f.GetComponent<UIFollowTarget>() && f.healthBar.healthSlider.value < 1f);
+			World.Hit(again, 3000);
+			Assert.Equal(20, PlayerInfoManager.Instance.gold);
 		}
 
 		[Fact]

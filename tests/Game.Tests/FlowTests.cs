@@ -39,6 +39,7 @@ namespace Game.Tests
 			Assert.Equal(2, info.progressLevel);
 			Assert.Equal(3, info.GetClearRank(1));
 			Assert.Equal(10 + 10 + 20 + 100 + 300 - seconds, info.gold);
+			Assert.Equal(info.gold.ToString(), BattleUIManager.Instance.goldLabel.text);
 			Assert.Equal(2, PlayerPrefs.GetInt("ProgressLevel0"));
 			Assert.Contains("ProgressLevel0\t2", System.IO.File.ReadAllText(World.Prefs));
 			Assert.True(SoundManager.Instance.missionSucc.isPlaying);
@@ -76,17 +77,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLastStageEndsWithCongratulations()
+		public void TheLastStageEndsWithCongratulationsAndUnlocksVeryHard()
 		{
 			World.Battle(10);
 			Assert.Equal("Cave Boss", BattleUIManager.Instance.levelLabel.text);
+			Assert.True(PlayerInfoManager.Instance.IsHardLocked());
 			WinBattle();
 			Assert.True(BattleUIManager.Instance.congView.gameObject.activeSelf);
 			Assert.False(BattleUIManager.Instance.resultView.gameObject.activeSelf);
+			Assert.False(PlayerInfoManager.Instance.IsHardLocked());
+			Assert.Contains("ProgressLevel2\t1", System.IO.File.ReadAllText(World.Prefs));
 		}
 
 		[Fact]
-		public void PauseStopsTimeAndTheBoardResumeRestartsAndQuitGoesHome()
+		public void NextStartsTheFollowingLevelAndRestartTheSameOne()
+		{
+			World.Battle(1);
+			WinBattle();
+			Session.Click(BattleUIManager.Instance.resultView.nextLevelButton);
+			Assert.True(World.Until(() => Application.loadedLevelName == "Stage" && BattleManager.Instance.ready, 20));
+			Assert.Equal("Forest 2", BattleUIManager.Instance.levelLabel.text);
+
+			Kill(CharacterManager.Instance.player);
+			Assert.True(World.Until(() => BattleUIManager.Instance.resultView.gameObject.activeSelf, 5));
+			Session.Click(BattleUIManager.Instance.resultView.restartButton);
+			Assert.Equal("LoadingLevel", Application.loadedLevelName);
+			Assert.True(World.Until(() => Application.loadedLevelName == "Stage" && BattleManager.Instance.ready, 20));
+			Assert.Equal("Forest 2", BattleUIManager.Instance.levelLabel.text);
+			Assert.False(CharacterManager.Instance.player.IsDead());
+			World.NoExceptions();
+		}
+
+		[Fact]
+		public void PauseStopsTimeAndTheBoardResumeRestartsAndEscapeAsksToQuitHome()
 		{
 			World.Battle(1);
 			Session.Click(BattleUIManager.Instance.pauseButton.GetComponent<UIButton>());
@@ -102,9 +125,14 @@ namespace Game.Tests
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(BattleUIManager.Instance.pauseView.gameObject.activeSelf);
 
-			BattleUIManager.Instance.ShowQuitView();
+			Session.Key(KeyCode.Escape);
+			Assert.True(BattleUIManager.Instance.quitView.gameObject.activeSelf);
+			Session.Click(BattleUIManager.Instance.quitView.transform.Find("No").GetComponent<UIButton>());
+			Assert.False(BattleUIManager.Instance.quitView.gameObject.activeSelf);
+			Session.Key(KeyCode.Escape);
 			Session.Click(BattleUIManager.Instance.quitView.transform.Find("Yes").GetComponent<UIButton>());
 			Assert.Equal("Home", Application.loadedLevelName);
+			Assert.False(SoundManager.Instance.bgLevel.isPlaying);
 			Assert.True(World.Until(() => World.Find<HomeSceneManager>().titlePanel.gameObject.activeSelf));
 			World.NoExceptions();
 		}
