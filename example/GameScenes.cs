@@ -115,6 +115,8 @@ namespace Example
 			Button("Achievements", home.titlePanel.transform, home, "ShowAchievements");
 			home.difficultySelectionPanel = Panel<UIWidget>("DifficultySelectionPanel", ui);
 			Label("Title", home.difficultySelectionPanel.transform, "Select Difficulty");
+			foreach (DifficultyMode mode in Enum.GetValues(typeof(DifficultyMode)))
+				Button(mode.ToString(), home.difficultySelectionPanel.transform, home, "SetDifficultyMode").onClick[0].parameters[0].value = mode;
 			Button("Back", home.difficultySelectionPanel.transform, home, "OnBack");
 
 			home.levelSelectionPanel = Panel<UIWidget>("LevelSelectionPanel", ui);

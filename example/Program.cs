@@ -106,8 +106,8 @@ namespace Example
 			Click(Button("TitlePanel/Achievements"));
 			Click(Button("TitlePanel/Start"));
 			Show("Difficulty selection");
-			home.SetDifficultyMode(mode);
-			UnityHost.Step(2);
+			Click(Button("DifficultySelectionPanel/" + mode));
+			UnityHost.Step();
 			Show("Level selection (" + mode + ")");
 
 			LevelItem item = Object.FindObjectsOfType(typeof(LevelItem)).Cast<LevelItem>().FirstOrDefault(i => i.levelId == level);
@@ -124,11 +124,14 @@ namespace Example
 			Show("Battle started");
 
 			new BattlePlayer().Play(seconds);
-			Show("Battle result");
-			Console.WriteLine("   stars shown: " + BattleUIManager.Instance.resultView.stars.Count(s => s.gameObject.activeSelf));
-			Click(BattleUIManager.Instance.resultView.gameObject.activeSelf
-				? (Component)BattleUIManager.Instance.resultView.homeButton
-				: BattleUIManager.Instance.congView.transform.Find("Home").GetComponent<UIButton>());
+			if (Application.loadedLevelName == "Stage")
+			{
+				Show("Battle result");
+				Console.WriteLine("   stars shown: " + BattleUIManager.Instance.resultView.stars.Count(s => s.gameObject.activeSelf));
+				Click(BattleUIManager.Instance.resultView.gameObject.activeSelf
+					? (Component)BattleUIManager.Instance.resultView.homeButton
+					: BattleUIManager.Instance.congView.transform.Find("Home").GetComponent<UIButton>());
+			}
 			if (!Until(() => Application.loadedLevelName == "Home" && Object.FindObjectOfType<HomeSceneManager>().titlePanel.gameObject.activeSelf, 20))
 				return Fail("Home never came back");
 			Show("Back home");
@@ -176,9 +179,11 @@ namespace Example
 			}
 			if (!Ended())
 			{
-				Console.WriteLine("== the time cap ended the battle");
-				BattleManager.Instance.QuitGame();
-				UnityHost.Step();
+				Console.WriteLine("== the time cap ended the battle: Escape, then Yes");
+				Session.Key(KeyCode.Escape);
+				Session.Until(() => BattleUIManager.Instance.quitView.gameObject.activeSelf, 5);
+				Session.Show("Escape: quit view");
+				Session.Click(BattleUIManager.Instance.quitView.transform.Find("Yes").GetComponent<UIButton>());
 				return;
 			}
 			Session.Until(() => BattleUIManager.Instance.resultView.gameObject.activeSelf || BattleUIManager.Instance.congView.gameObject.activeSelf, 5);

@@ -88,8 +88,8 @@ public static class NGUITools
 	}
 }
 
-// Calls a method of a target by name; each parameter's value is read, when the call runs, from
-// the field or property named by Parameter.field on Parameter.obj.
+// Calls a method of a target by name; each parameter's value is the one set on it, or is read, when
+// the call runs, from the field or property named by Parameter.field on Parameter.obj.
 [Serializable]
 public class EventDelegate
 {
@@ -98,10 +98,13 @@ public class EventDelegate
 	{
 		public UnityEngine.Object obj;
 		public string field;
+		object mValue;
 		public object value
 		{
+			set { mValue = value; }
 			get
 			{
+				if (mValue != null) return mValue;
 				if (obj == null || string.IsNullOrEmpty(this.field)) return obj;
 				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 				FieldInfo f = obj.GetType().GetField(this.field, flags);

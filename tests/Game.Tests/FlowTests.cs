@@ -138,6 +138,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSessionQuitsACappedBattleThroughItsQuitViewAndThenTheGame()
+		{
+			World.Fresh();
+			Assert.True(new Session().Play(DifficultyMode.Hard, 1, 5f));
+			Assert.Equal(DifficultyMode.Hard, PlayerInfoManager.Instance.difficultyMode);
+			World.NoExceptions();
+		}
+
+		[Fact]
 		public void CombosCountExpireAfterThreeSecondsAndShowTheCriticalBonus()
 		{
 			World.Battle(1);

@@ -45,8 +45,7 @@ namespace Game.Tests
 
 			Session.Click(Session.Button("TitlePanel/Start"));
 			Assert.True(home.difficultySelectionPanel.gameObject.activeSelf);
-			home.SetDifficultyMode(DifficultyMode.Hard);
-			UnityHost.Step();
+			Session.Click(Session.Button("DifficultySelectionPanel/Hard"));
 			Assert.True(home.levelSelectionPanel.gameObject.activeSelf);
 			Assert.Equal(DifficultyMode.Hard, PlayerInfoManager.Instance.difficultyMode);
 			home.OnBack();
@@ -61,12 +60,11 @@ namespace Game.Tests
 		[Fact]
 		public void LevelSelectionShowsChaptersOfFiveClearedCurrentAndLockedWithStars()
 		{
-			HomeSceneManager home = World.Home();
+			World.Home();
 			PlayerInfoManager.Instance.difficultyMode = DifficultyMode.Normal;
 			PlayerInfoManager.Instance.progressLevel = 3;
 			PlayerInfoManager.Instance.SetClearRank(1, 2);
-			home.SetDifficultyMode(DifficultyMode.Normal);
-			UnityHost.Step();
+			World.Difficulty(DifficultyMode.Normal);
 
 			ChapterItem[] chapters = World.All<ChapterItem>();
 			Assert.Equal(new[] { "Forest", "Cave" }, chapters.Select(c => c.titleLabel.text));
@@ -95,9 +93,8 @@ namespace Game.Tests
 		[Fact]
 		public void AnUnlockedLevelLoadsThroughLoadingLevelAndALockedOneIsIgnored()
 		{
-			HomeSceneManager home = World.Home();
-			home.SetDifficultyMode(DifficultyMode.Normal);
-			UnityHost.Step();
+			World.Home();
+			World.Difficulty(DifficultyMode.Normal);
 			Session.Click(World.Item(2).GetComponent<UIButton>());
 			UnityHost.Step();
 			Assert.Equal("Home", Application.loadedLevelName);

@@ -43,16 +43,23 @@ namespace Game.Tests
 			return home;
 		}
 
+		// From the title: Start, then the mode's button on the difficulty panel.
+		public static void Difficulty(DifficultyMode mode)
+		{
+			Session.Click(Session.Button("TitlePanel/Start"));
+			Session.Click(Session.Button("DifficultySelectionPanel/" + mode));
+		}
+
 		public static LevelItem Item(int level) { return All<LevelItem>().First(i => i.levelId == level); }
 
 		// Home, difficulty, a click on the level's item, then the battle once it has started.
 		public static void Battle(int level = 1, DifficultyMode mode = DifficultyMode.Normal)
 		{
-			HomeSceneManager home = Home();
+			Home();
 			PlayerInfoManager.Instance.difficultyMode = mode;
 			PlayerInfoManager.Instance.progressLevel = level;
-			home.SetDifficultyMode(mode);
-			UnityHost.Step(2);
+			Difficulty(mode);
+			UnityHost.Step();
 			Session.Click(Item(level).GetComponent<UIButton>());
 			Assert.True(Until(() => Application.loadedLevelName == "Stage" && BattleManager.Instance.ready, 20));
 			Assert.True(Until(() => Balls().Length == 40));
