@@ -54,8 +54,6 @@ public abstract class StateMachineBehaviourEx : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		if (_currentState != null)
-			SendMessage(_currentState + "_Update", SendMessageOptions.DontRequireReceiver);
 	}
 
 	protected virtual void Init()

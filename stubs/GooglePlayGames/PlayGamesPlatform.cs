@@ -25,7 +25,6 @@ namespace GooglePlayGames
 
 	public class PlayGamesLocalUser : ILocalUser
 	{
-		public bool authenticated { get { return false; } }
 		public void Authenticate(Action<bool> callback)
 		{
 			Debug.Log("[PlayGames] sign-in: no account here");

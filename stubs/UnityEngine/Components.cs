@@ -121,17 +121,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class BoxCollider2D : Collider2D
-	{
-		public Vector2 size = Vector2.one;
-		internal override bool Contains(Vector2 p)
-		{
-			Vector2 c = (Vector2)transform.position + offset;
-			Vector3 s = transform.lossyScale;
-			return Math.Abs(p.x - c.x) <= size.x * Math.Abs(s.x) / 2f && Math.Abs(p.y - c.y) <= size.y * Math.Abs(s.y) / 2f;
-		}
-	}
-
 	public static class Physics2D
 	{
 		// Where several colliders hold the point, the one whose object was activated last wins:
@@ -196,7 +185,6 @@ namespace UnityEngine
 		public float duration = 1f;
 		bool playing;
 		float startTime;
-		public bool isPlaying { get { return IsAlive(); } }
 		public void Play() { playing = true; startTime = Time.time; }
 		public void Stop() { playing = false; }
 		public void Clear() { }

@@ -45,8 +45,6 @@ namespace UnityEngine
 			Input.keys.UnionWith(keys);
 		}
 
-		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-
 		public static void Step(int frames = 1)
 		{
 			for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Frame();
