@@ -35,7 +35,7 @@ public class AccountLoader : MonoBehaviour {
             accountInfo.usn = System.Convert.ToInt64(xmlDoc.SelectSingleNode("accounts/account").Attributes["usn"].Value);
             this.ready = true;
         }
-        catch (UnityException e )
+        catch (System.Exception e )
         {
             Debug.Log(e.Message);
         }

@@ -56,6 +56,7 @@ public class ChapterItem : MonoBehaviour
 			p.field = "levelId";
 			EventDelegate clickDelegate = new EventDelegate(homeManager, "LoadingLevel");
 			clickDelegate.parameters[0] = p;
+			levelItem.GetComponent<UIButton>().onClick.Clear();
 			levelItem.GetComponent<UIButton>().onClick.Add(clickDelegate);
 			
 			levelNumber++;

@@ -185,8 +185,7 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 
 	/// <summary>
 	/// Dead characters are skipped. Enemy is checked before Alliance. The Self and Player checks run
-	/// only when neither team test matched, so owner can be added several times, once for each
-	/// non-matching character.
+	/// only when neither team test matched; owner is added once.
 	/// </summary>
 	public List<GameCharacter> FindCharacters (GameCharacter owner, TargetType validTarget)
 	{
@@ -209,7 +208,7 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 			}
 			else {
 				//HeroOnly
-				if ((int)(validTarget & TargetType.Self) > 0) {
+				if ((int)(validTarget & TargetType.Self) > 0 && !targets.Contains(owner)) {
 					targets.Add (owner);
 				}
 				//PlayernHero

@@ -277,7 +277,8 @@ public class Effect : MonoBehaviour
 		if (motion && curMotion == motion)
 			return;
 		
-		curMotion.Stop ();
+		if (curMotion)
+			curMotion.Stop ();
 		
 		curMotion = motion;
 		curMotion.Play ();

@@ -8,8 +8,7 @@ public class FXMover : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Translate works in local space by default, so passing the world forward vector can move
-		// the object off its facing.
-		transform.Translate(transform.forward * speed * Time.deltaTime);
+		// Translate works in local space by default, so local forward moves the object along its facing.
+		transform.Translate(Vector3.forward * speed * Time.deltaTime);
 	}
 }

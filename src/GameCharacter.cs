@@ -432,9 +432,9 @@ public class GameCharacter : WorldObject, ITeamable, ISkillCaster
 	
 	public GameCharacter GetMainTarget()
 	{
-		// Both target getters share targetInfo.target, which is replaced only when null or dead,
-		// so an earlier living target is kept.
-		if(targetInfo.target == null || targetInfo.target.IsDead()) {
+		// Both target getters share targetInfo.target, which is replaced when null, dead or on the
+		// other getter's side, so an earlier living target of the right side is kept.
+		if(targetInfo.target == null || targetInfo.target.IsDead() || targetInfo.target.GetTeamFlag() == GetTeamFlag()) {
 			targetInfo.target = UnitySingletonPersistent<CharacterManager>.Instance.FindNearestCharacter(this, TargetType.Enemy);
 		}
 		
@@ -443,7 +443,7 @@ public class GameCharacter : WorldObject, ITeamable, ISkillCaster
 	
 	public GameCharacter GetAllianceTarget()
 	{
-		if(targetInfo.target == null || targetInfo.target.IsDead()) {
+		if(targetInfo.target == null || targetInfo.target.IsDead() || targetInfo.target.GetTeamFlag() != GetTeamFlag()) {
 			targetInfo.target = UnitySingletonPersistent<CharacterManager>.Instance.FindNearestCharacter(this, TargetType.Alliance);
 		}
 		

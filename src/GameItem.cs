@@ -47,7 +47,7 @@ public class GameItem
 	
 	public UISprite SpawnIcon()
 	{
-		return UnitySingletonPersistent<Pools>.Instance.Spawn(iconPrefab.transform).GetComponent<UISprite>();
+		return UnitySingletonPersistent<Pools>.Instance.Spawn(baseData.iconAssetName, baseData.iconAssetUrl).GetComponent<UISprite>();
 	}
 	public static GameItem Create(int itemDataId)
 	{

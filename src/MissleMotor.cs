@@ -7,8 +7,7 @@ public class MissleMotor : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Translate works in local space by default, so passing transform.forward gives a
-        // direction rotated twice unless the object is upright.
-        transform.Translate(transform.forward * speed * Time.deltaTime);
+        // Translate works in local space by default, so local forward moves along the missile's facing.
+        transform.Translate(Vector3.forward * speed * Time.deltaTime);
     }
 }

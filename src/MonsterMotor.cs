@@ -9,9 +9,8 @@ public class MonsterMotor : CMotor
             transform.LookAt(target);
             
             float distance =  (target.position - transform.position).sqrMagnitude;
-            // distance is the squared distance but is compared to 2*range, not range squared. With
-            // range 1, movement stops within about 1.41 units.
-            if ( distance > range + range )
+            // distance is the squared distance, so it is compared to range squared.
+            if ( distance > range * range )
             {
                 transform.position += transform.forward * speed * Time.deltaTime;
             } 

@@ -15,7 +15,7 @@ public class PlayerController : GameCharacterController {
 		base.Awake ();
 
 		
-		hitLayer = LayerMask.NameToLayer("Default");
+		hitLayer = 1 << LayerMask.NameToLayer("Default");
 
 	}
 

@@ -19,9 +19,8 @@ public class PlayerMotor : CMotor
             transform.LookAt(target);
             
             float distance =  (target.position - transform.position).sqrMagnitude;
-            // Same squared-distance rule as the monster: with range 1, the stop radius is about
-            // 1.41.
-            if ( distance > range + range )
+            // Same squared-distance rule as the monster: movement stops within range.
+            if ( distance > range * range )
             {
                 transform.position += transform.forward * speed * Time.deltaTime;
             } 

@@ -49,7 +49,8 @@ public class UIBattleHealthBar : MonoBehaviour
 	
 	private void Init()
 	{
-		healthBar.sliderValue = 1f;
+		if(healthBar != null)
+			healthBar.sliderValue = 1f;
 	}
 	
 	public void OnDie(Notification notification)

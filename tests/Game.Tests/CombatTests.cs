@@ -207,5 +207,19 @@ namespace Game.Tests
 			Assert.Single(Knight.magics.GetMagics<HealingBuff>());
 			Assert.True(World.Until(() => Knight.magics.Components.Length == 0, 3));
 		}
+
+		[Fact]
+		public void TargetsAreChosenBySideAndAMonsterStopsAtItsRange()
+		{
+			GameCharacter monster = Monster();
+			monster.motor.range = 3;
+			monster.transform.position = new Vector3(12, 0, 0);
+			Assert.NotEqual(Player.GetTeamFlag(), Player.GetMainTarget().GetTeamFlag());
+			Assert.Equal(Player.GetTeamFlag(), Player.GetAllianceTarget().GetTeamFlag());
+			Assert.NotEqual(Player.GetTeamFlag(), Player.GetMainTarget().GetTeamFlag());
+			Assert.Equal(new[] { Player }, CharacterManager.Instance.FindCharacters(Player, TargetType.Self));
+			World.Wait(6);
+			Assert.InRange((monster.motor.target.position - monster.transform.position).magnitude, 2.9f, 3.1f);
+		}
 	}
 }

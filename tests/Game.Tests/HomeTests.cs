@@ -74,6 +74,9 @@ namespace Game.Tests
 			Assert.StartsWith("Level Item(Locked)", World.Item(4).name);
 			Assert.Equal("1", World.Item(6).GetComponentInChildren<UILabel>().text);
 			Assert.Equal(2, World.Item(1).stars.Count(s => s.activeSelf));
+
+			chapters[0].SetData(World.Find<Chapters>().GetData()[0], 3);
+			Assert.All(chapters[0].container.GetComponentsInChildren<UIButton>(), b => Assert.Single(b.onClick));
 		}
 
 		[Fact]

@@ -67,6 +67,7 @@ namespace Game.Tests
 				At("Pulse", Vector3.zero).AddComponent<ScaleAnimation>().startScale = Vector3.one;
 				At("Mover", Vector3.zero).AddComponent<FXMover>().speed = 2;
 				At("Missile", Vector3.zero).AddComponent<MissleMotor>().speed = 2;
+				GameObject.Find("Mover").transform.rotation = GameObject.Find("Missile").transform.rotation = Quaternion.Euler(0, 90, 0);
 				MeshUV uv = At("Mesh", Vector3.zero).AddComponent<MeshUV>();
 				uv.gameObject.AddComponent<MeshFilter>();
 				uv.uvs = new[] { new Vector2(0, 1), new Vector2(1, 0) };
@@ -80,8 +81,8 @@ namespace Game.Tests
 			Assert.Equal(-(Time.time * 2 % 10), GameObject.Find("Scroller").transform.position.x, 2);
 			float scale = GameObject.Find("Pulse").transform.localScale.x;
 			Assert.Equal(1f + Mathf.PingPong(Time.time, 0.3f), scale, 3);
-			Assert.Equal(2f * Time.time, GameObject.Find("Mover").transform.position.z, 1);
-			Assert.Equal(2f * Time.time, GameObject.Find("Missile").transform.position.z, 1);
+			Assert.Equal(2f * Time.time, GameObject.Find("Mover").transform.position.x, 1);
+			Assert.Equal(2f * Time.time, GameObject.Find("Missile").transform.position.x, 1);
 
 			GameObject.Find("Camera").transform.position = new Vector3(41, 0, 0);
 			UnityHost.Step();

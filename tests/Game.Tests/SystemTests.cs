@@ -108,6 +108,14 @@ namespace Game.Tests
 			Assert.True(d.gameObject.activeSelf);
 			Assert.Null(PoolManager.Pools[url].Spawn("Nothing"));
 			Assert.Contains(World.Log, l => l.StartsWith("Error") && l.Contains("'Nothing'"));
+
+			UnityHost.RegisterAsset("Prefabs/Icons/Bow", () => { GameObject icon = new GameObject("Bow"); icon.AddComponent<UISprite>(); return icon; });
+			ItemData bow = new ItemData(900);
+			bow.iconAssetName = "Bow";
+			bow.iconAssetUrl = "[local]Prefabs/Icons";
+			AssetManager.Instance.LoadPrefab("Bow", bow.iconAssetUrl);
+			pools.SetPrefab("Bow", bow.iconAssetUrl);
+			Assert.StartsWith("Bow", GameItem.Create(bow).SpawnIcon().name);
 		}
 
 		[Fact]
@@ -140,6 +148,14 @@ namespace Game.Tests
 			Assert.True(particles.gameObject.activeSelf);
 			World.Wait(0.1f);
 			Assert.False(particles.gameObject.activeSelf);
+
+			Effect bare = new GameObject("Bare").AddComponent<Effect>();
+			EffectMotion spin = new GameObject("Spin").AddComponent<EffectMotion>();
+			spin.transform.parent = bare.transform;
+			bare.Init(0);
+			bare.PlayMotion("spin");
+			Assert.Same(spin, bare.CurMotion);
+			Assert.True(spin.IsAlive());
 		}
 
 		class ProgressProbe : MonoBehaviour
@@ -185,6 +201,13 @@ namespace Game.Tests
 			Assert.Equal("kim", loader.accountInfo.id);
 			Assert.Equal("secret", loader.accountInfo.pw);
 			Assert.Equal(9000000001L, loader.accountInfo.usn);
+
+			File.WriteAllText(Path.Combine(dir, "account.xml"), "<accounts><account id=\"kim\"/></accounts>");
+			UnityHost.LoadScene("Boot");
+			UnityHost.Step(3);
+			Assert.True(World.Find<AccountProbe>().done);
+			Assert.False(World.Find<AccountLoader>().ready);
+			World.NoExceptions();
 		}
 	}
 }
