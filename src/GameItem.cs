@@ -9,7 +9,6 @@ public class GameItem
 	public List<long> skillIDs ;
 	
 	private ItemData baseData;
-	private GameObject iconPrefab;
 
 	public GameItem(ItemData data)
 	{
