@@ -197,22 +197,22 @@ public class CharacterManager : UnitySingletonPersistent<CharacterManager> {
 			}
 
 			//Monster
-			if ((int)(validTarget & TargetType.Enemy) > 0 && 
+			if ((validTarget & TargetType.Enemy) > 0 && 
 			    currCharacter.GetTeamFlag() != owner.GetTeamFlag()) {           
 				targets.Add(currCharacter);
 			}
 				//Alliance
-			else if ((int)(validTarget & TargetType.Alliance) > 0 && 
+			else if ((validTarget & TargetType.Alliance) > 0 && 
 			         currCharacter.GetTeamFlag () == owner.GetTeamFlag ()) {
 				targets.Add (currCharacter);
 			}
 			else {
 				//HeroOnly
-				if ((int)(validTarget & TargetType.Self) > 0 && !targets.Contains(owner)) {
+				if ((validTarget & TargetType.Self) > 0 && !targets.Contains(owner)) {
 					targets.Add (owner);
 				}
 				//PlayernHero
-				if ((int)(validTarget & TargetType.Player) > 0 && 
+				if ((validTarget & TargetType.Player) > 0 && 
 				    currCharacter.isPlayer) {
 					targets.Add (currCharacter);
 				}

@@ -12,8 +12,8 @@ public class ComboDisplay : MonoBehaviour {
 	void Start () {
 		panel = GetComponent<UIWidget>();
 		tweenAnimator = GetComponent<UITweenAnimator>();
-		comboLabel = transform.FindChild( "ComboLabel" ).GetComponent<UILabel>() as UILabel;
-		criticalLabel = transform.FindChild( "CriticalLabel" ).GetComponent<UILabel>() as UILabel;
+		comboLabel = transform.FindChild( "ComboLabel" ).GetComponent<UILabel>();
+		criticalLabel = transform.FindChild( "CriticalLabel" ).GetComponent<UILabel>();
 		NotificationCenter.DefaultCenter().AddObserver (this.gameObject, GameMonoMessage.OnComboChanged.ToString());
 	}
 	

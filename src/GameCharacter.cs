@@ -361,7 +361,7 @@ public class GameCharacter : WorldObject, ITeamable, ISkillCaster
 	{
 		CDebug.Log("GameCharacter: [UseSkill: itemId={0}]", skillId.ToString());
 		Skill skill = skills.Find(skillId);
-		if((bool)skill) {
+		if(skill) {
 			CastSkill(skill);
 		}
 	}
@@ -405,7 +405,7 @@ public class GameCharacter : WorldObject, ITeamable, ISkillCaster
 			
 			// Entered only when not already casting; a running cast loop picks up the added skill
 			// from the list.
-			if((int)currentState != (int)State.Cast) currentState = State.Cast;
+			if((State)currentState != State.Cast) currentState = State.Cast;
 		}
 	}
 	

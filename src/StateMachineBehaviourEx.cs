@@ -10,7 +10,7 @@ public  abstract class StateMachineBehaviourEx<T> : StateMachineBehaviourEx
 	/// <summary>
 	/// Reads and writes the untyped currentState, which must hold a T.
 	/// </summary>
-	public T  activeState{ get { return (T)currentState; } set { currentState =  (object)value; } }
+	public T  activeState{ get { return (T)currentState; } set { currentState =  value; } }
 }
 
 /// <summary>
