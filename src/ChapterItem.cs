@@ -47,9 +47,6 @@ public class ChapterItem : MonoBehaviour
 			// level 6 shows "1" when startLevel is 6.
 			levelItem.titleText = levelNumber.ToString();
 			
-			EventDelegate ed = new EventDelegate();
-			ed.Set(homeManager, "LoadingLevel");
-			
 			// INSPECTOR内でやってたことC#で作成する
 			EventDelegate.Parameter p = new EventDelegate.Parameter();
 			p.obj = levelItem.GetComponent<LevelItem>();

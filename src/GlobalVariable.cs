@@ -30,10 +30,7 @@ public sealed class GlobalVariable : ScriptableObject
         {
             if (instance == null)
             {
-                if (instance == null)
-                {
-                    instance = Resources.Load<GlobalVariable>("GlobalVariables");
-                }
+                instance = Resources.Load<GlobalVariable>("GlobalVariables");
             }
 
             return instance;

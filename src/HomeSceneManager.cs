@@ -68,8 +68,8 @@ public class HomeSceneManager : StateMachineBehaviourEx
         }
 
         UnitySingletonPersistent<BannerManager>.Instance.RequestBottomBanner();
-        GameObject newFighting = UnitySingletonPersistent<AssetManager>.Instance.LoadPrefab("Home Background", "[local]Prefabs");
-        var go = Instantiate(newFighting) as GameObject;
+        GameObject homeBackground = UnitySingletonPersistent<AssetManager>.Instance.LoadPrefab("Home Background", "[local]Prefabs");
+        Instantiate(homeBackground);
 
         loadingPanel.gameObject.SetActive(false);
 

@@ -60,9 +60,7 @@ public class SkillDataTable : GameDataTable
 	{				
 		// LitJson does not export float on its own, so floats are written through the double
 		// exporter.
-		ExporterFunc<float> float2double = JsonExtend.float2double;
-	
-		JsonMapper.RegisterExporter (float2double);
+		JsonMapper.RegisterExporter<float> (JsonExtend.float2double);
 			
 		// The exporter is registered again on every call before serializing the whole table, body
 		// included.

@@ -119,7 +119,6 @@ public class EventDelegate
 	[SerializeField] string mMethodName;
 	public Parameter[] parameters = new Parameter[0];
 
-	public EventDelegate() { }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
 	public void Set(MonoBehaviour target, string methodName)
