@@ -117,7 +117,7 @@ public class PlayerInfoManager : UnitySingletonPersistent<PlayerInfoManager>
         // 유저 기본 정보.
         PlayerPrefs.SetInt("Gold0", _gold[(int)DifficultyMode.Normal]);
         PlayerPrefs.SetInt("Gold1", _gold[(int)DifficultyMode.Hard]);
-        PlayerPrefs.SetInt("Gold2", _gold[2]);
+        PlayerPrefs.SetInt("Gold2", _gold[(int)DifficultyMode.VeryHard]);
 
         PlayerPrefs.SetInt("ProgressLevel0", _progressLevels[(int)DifficultyMode.Normal]);
         PlayerPrefs.SetInt("ProgressLevel1", _progressLevels[(int)DifficultyMode.Hard]);

@@ -30,8 +30,8 @@ public class SkillShoutingPanel : MonoBehaviour
 		// or more. For example, damage 300 gives about 0.5 and size 54 after truncation.
 		float v = Mathf.InverseLerp(1, 600, skill.damageInfo.damageAmount);
 		shoutingLabel.fontSize = (int)Mathf.Lerp(38, 72, v);
-		// Damage types of 10 and above leave the label color unchanged.
-		if (((int)skill.BaseData.damageType) < 10)
+		// Chaos and the types after it leave the label color unchanged.
+		if (skill.BaseData.damageType < DamageType.Chaos)
 		{
 			shoutingLabel.color = colors[(int)skill.BaseData.damageType];
 		}
