@@ -210,8 +210,8 @@ public sealed class BattleUIManager : UnitySingletonPersistent<BattleUIManager>
         var label = this.connectionDispayPanel.GetComponentInChildren<UILabel>();
         // The counter shows how many balls are currently in the selection.
         label.text = ballSelection.balls.Count.ToString();
-        var text = this.connectionDispayPanel.GetComponentInChildren<UITweenAnimator>();
-        text.Play();
+        var animator = this.connectionDispayPanel.GetComponentInChildren<UITweenAnimator>();
+        animator.Play();
     }
     
     public void OnTakeDamage(Notification notification)

@@ -37,8 +37,8 @@ public class LevelSelectionView : MonoBehaviour {
 		// DestroyImmediate removes the child at once, so childCount drops each pass; a deferred
 		// Destroy would make this loop never end.
 		while(chapterContainer.transform.childCount > 0){
-			Transform transform = chapterContainer.GetChild(0);
-			DestroyImmediate(transform.gameObject);
+			Transform child = chapterContainer.GetChild(0);
+			DestroyImmediate(child.gameObject);
 		}
 	}
 }
